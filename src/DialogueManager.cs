@@ -24,7 +24,7 @@ public class DialogueManager : MonoBehaviour
         DisplayNextSentence();
     }
 
-    // The dialogue box's button; after the last sentence it ends the dialogue.
+    // The dialogue box's button.
     public void DisplayNextSentence()
     {
         if (sentences.Count == 0)

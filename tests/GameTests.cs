@@ -125,17 +125,17 @@ public class GameTests
         Assert.True(door.doorOpened.activeSelf && !door.doorClosed.activeSelf);
         Assert.Null(GameObject.FindGameObjectWithTag("Key"));
         RunUntil(() => Saved == 6);
+        Assert.True(Player.GetComponentInChildren<SpriteRenderer>().flipX); // turned at the wall
         Engine.Run(0.48f);
         Assert.Equal(5, Scene);
         Engine.Run(0.04f);
         Assert.Equal(6, Scene);
 
-        Program.Start(); // an earlier level played again keeps the later save
-        Continue(12);
+        PlayerPrefs.SetInt("CurrentLevel", 9); // a later save stays
         Jump(0.5f);
         Jump(1.6f);
-        RunUntil(() => Scene == 12);
-        Assert.Equal(12, Saved);
+        RunUntil(() => Scene == 7);
+        Assert.Equal(9, Saved);
     }
 
     [Fact]
