@@ -135,7 +135,7 @@ public class Rigidbody2D : Component
     public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force; // mass 1, an impulse
 }
 
-public class Collider2D : Component // an axis-aligned box around its object's position
+public class Collider2D : Component // an axis-aligned box
 {
     public Vector2 size = new Vector2(1f, 1f);
     public bool isTrigger;

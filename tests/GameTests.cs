@@ -125,7 +125,7 @@ public class GameTests
         Assert.True(door.doorOpened.activeSelf && !door.doorClosed.activeSelf);
         Assert.Null(GameObject.FindGameObjectWithTag("Key"));
         RunUntil(() => Saved == 6);
-        Assert.True(Player.GetComponentInChildren<SpriteRenderer>().flipX); // turned at the wall
+        Assert.True(Player.GetComponentInChildren<SpriteRenderer>().flipX && Player.wallCheck.localPosition.x < 0f);
         Engine.Run(0.48f);
         Assert.Equal(5, Scene);
         Engine.Run(0.04f);
