@@ -15,8 +15,7 @@ public class Buttons : MonoBehaviour
     public void Continue()
     {
         GameManager.game.showDialogue = false;
-        int scene2Load = 0;
-        scene2Load = PlayerPrefs.GetInt("CurrentLevel");
+        int scene2Load = PlayerPrefs.GetInt("CurrentLevel");
         // Saved values of three or less load nothing; index 12 falls back to index 11.
         if (scene2Load > 3)
         {
